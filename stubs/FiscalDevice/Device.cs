@@ -29,6 +29,11 @@ namespace FiscalDevice
 			OutOfRange = -109,
 			NoRecord = -110,
 			InvoiceRangeUsedUp = -111,
+			Fiscalized = -112,
+			WrongSerialNumber = -113,
+			NoCash = -114,
+			NoChangesLeft = -115,
+			FiscalMemoryFull = -116,
 		}
 
 		private static readonly Dictionary<Error, string> Messages = new Dictionary<Error, string>
@@ -44,6 +49,11 @@ namespace FiscalDevice
 			{ Error.OutOfRange, "Value out of range" },
 			{ Error.NoRecord, "No such record" },
 			{ Error.InvoiceRangeUsedUp, "The invoice range is used up" },
+			{ Error.Fiscalized, "Not allowed once fiscalized" },
+			{ Error.WrongSerialNumber, "The serial number is not the programmed one" },
+			{ Error.NoCash, "Not enough cash in the drawer" },
+			{ Error.NoChangesLeft, "No changes left" },
+			{ Error.FiscalMemoryFull, "The fiscal memory is full" },
 		};
 
 		/// <summary>
@@ -84,6 +94,11 @@ namespace FiscalDevice
 			public decimal[] Groups = new decimal[8];
 			public decimal[] Payments = new decimal[6];
 
+			/// <summary>
+			/// What the receipt adds to the day's and the items' totals once it is paid and closed.
+			/// </summary>
+			public Action Closed = () => { };
+
 			public decimal Total
 			{
 				get { return Groups.Sum(); }
@@ -108,6 +123,33 @@ namespace FiscalDevice
 			public decimal[] Payments = new decimal[6];
 			public int[] PaymentCounts = new int[6];
 			public Counters Totals = new Counters();
+			public int CashInCount, CashOutCount;
+			public decimal CashIn, CashOut;
+			public Dictionary<int, Sales> Departments = new Dictionary<int, Sales>();
+			public Dictionary<int, Sales> ItemGroups = new Dictionary<int, Sales>();
+
+			public decimal Cash
+			{
+				get { return Payments[0] + CashIn - CashOut; }
+			}
+		}
+
+		/// <summary>
+		/// The sales of a department or an item group: the tax group and price of the last sale.
+		/// </summary>
+		private class Sales
+		{
+			public int Group = -1;
+			public decimal Price, Quantity, Sum;
+
+			public static void Add(Dictionary<int, Sales> sales, int key, int group, decimal price, decimal quantity, decimal amount)
+			{
+				if (!sales.ContainsKey(key)) sales[key] = new Sales();
+				sales[key].Group = group;
+				sales[key].Price = price;
+				sales[key].Quantity += quantity;
+				sales[key].Sum += amount;
+			}
 		}
 
 		/// <summary>
@@ -131,13 +173,14 @@ namespace FiscalDevice
 		private Document lastFiscalReceipt;
 		private DateTime? lastFiscalRecord;
 		private Day day = new Day();
-		private long invoiceStart = 1, invoiceEnd = 9999999999, invoiceNext = 1;
+		private long invoiceEnd = 9999999999, invoiceNext = 1;
 		private decimal[] rates = { 0, 20, 20, 9, 0, 0, 0, 0 };
 		private readonly List<Document> journal = new List<Document>();
 		private readonly List<Record> fiscalMemory = new List<Record>();
 		private readonly Dictionary<int, string> passwords = Enumerable.Range(1, 16).ToDictionary(code => code, code => "0000");
 		private readonly Dictionary<int, Counters> operators = Enumerable.Range(1, 16).ToDictionary(code => code, code => new Counters());
 		private string serialNumber = "", fiscalMemoryNumber = "", taxNumber = "";
+		private bool fiscalized;
 
 		/// <summary>
 		/// Runs one command on its tab-separated fields and gives the reply's data: the error code,
@@ -160,12 +203,14 @@ namespace FiscalDevice
 
 		/// <summary>
 		/// The eight status bytes of the last reply, each with bit 7 set: byte 0 has the fault
-		/// bits, byte 2 tells an open fiscal (08h) or non-fiscal (20h) receipt.
+		/// bits, byte 2 tells an open fiscal (08h) or non-fiscal (20h) receipt, byte 5 that the
+		/// device is fiscalized (08h).
 		/// </summary>
 		public byte[] Status()
 		{
 			byte receiptBits = receipt == null ? (byte)0 : receipt.Fiscal ? (byte)0x08 : (byte)0x20;
-			return new byte[] { (byte)(0x80 | statusBits), 0x80, (byte)(0x80 | receiptBits), 0x80, 0x80, 0x80, 0x80, 0x80 };
+			byte fiscalizedBits = fiscalized ? (byte)0x08 : (byte)0;
+			return new byte[] { (byte)(0x80 | statusBits), 0x80, (byte)(0x80 | receiptBits), 0x80, 0x80, (byte)(0x80 | fiscalizedBits), 0x80, 0x80 };
 		}
 
 		private string Run(int command)
@@ -195,6 +240,30 @@ namespace FiscalDevice
 				case 92: return Report(new string(Integer(0) == 2 ? '=' : '-', 32));
 				case 100: return ErrorText();
 				case 103: return CurrentReceipt();
+				case 50: return Fields(ratesZReport, rates, Stamp(ratesDate));
+				case 64: return LastFiscalEntry();
+				case 65: return Fields(ZNumber, TurnoverOrVat(day.Groups, Vat(day.Groups)));
+				case 66: return InvoiceRange();
+				case 68: return Fields(FiscalMemorySize - fiscalMemory.Count);
+				case 69: return DailyReport();
+				case 70: return CashInOut();
+				case 72: return Fiscalize();
+				case 74: return Fields(Convert.ToHexString(Status()));
+				case 83: return SetVatRates();
+				case 87: return SalesInformation(day.ItemGroups, "GROUP ", false);
+				case 88: return SalesInformation(day.Departments, "DEPARTMENT ", true);
+				case 89: return TestFiscalMemory();
+				case 90: return Fields(Identity());
+				case 91: return SetSerialNumber();
+				case 94: return FiscalMemoryReport(record => record.Date.Date >= Date(1).Date && record.Date.Date <= Date(2).Date);
+				case 95: return FiscalMemoryReport(record => record.Number >= Integer(1) && record.Number <= Integer(2));
+				case 98: return SetTaxNumber();
+				case 99: return Fields(taxNumber);
+				case 101: return SetPassword();
+				case 105: return OperatorsReport();
+				case 110: return DailyInformation();
+				case 112: return OperatorInformation(operators.GetValueOrDefault(Integer(0)) ?? throw new Failure(Error.OutOfRange));
+				case 116: return ReadFiscalMemory();
 				default: throw new Failure(Error.UnknownCommand, 0x22);
 			}
 		}
@@ -236,7 +305,7 @@ namespace FiscalDevice
 
 		private static string Fields(params object[] values)
 		{
-			IEnumerable<object> flat = values.SelectMany(value => value is decimal[] array ? array.Cast<object>() : new[] { value });
+			IEnumerable<object> flat = values.SelectMany(value => value is Array array ? array.Cast<object>() : new[] { value });
 			return string.Concat(flat.Select(value => (value is decimal amount ? Money(amount) : Convert.ToString(value, Invariant)) + "\t"));
 		}
 
@@ -280,6 +349,7 @@ namespace FiscalDevice
 		/// </summary>
 		private Document Begin(int type, string title)
 		{
+			if (receipt != null) throw new Failure(Error.ReceiptOpen);
 			printing = new Document { Number = journal.Count + 1, Date = Now, Type = type, ZNumber = ZNumber };
 			journal.Add(printing);
 			Print(title + " No " + printing.Number + "  " + Stamp(printing.Date));
@@ -294,7 +364,6 @@ namespace FiscalDevice
 
 		private string OpenReceipt(bool fiscal)
 		{
-			if (receipt != null) throw new Failure(Error.ReceiptOpen);
 			Receipt opened = new Receipt { Fiscal = fiscal };
 			if (fiscal)
 			{
@@ -367,9 +436,9 @@ namespace FiscalDevice
 
 		/// <summary>
 		/// Sells a line in the open fiscal receipt; a negative quantity voids. The discount fields
-		/// stand at discountIndex. Gives the line's amount.
+		/// stand at discountIndex; department 0 is none. Gives the line's amount.
 		/// </summary>
-		private decimal Sell(string name, int group, decimal price, decimal quantity, int discountIndex)
+		private decimal Sell(string name, int group, decimal price, decimal quantity, int discountIndex, int department)
 		{
 			Receipt open = FiscalReceipt();
 			if (group < 0 || group > 7) throw new Failure(Error.OutOfRange);
@@ -379,13 +448,14 @@ namespace FiscalDevice
 			if (amount < 0) Count(counters => { counters.NVoid++; counters.Void -= amount; });
 			open.Groups[group] += amount;
 			open.Items++;
+			if (department != 0) open.Closed += () => Sales.Add(day.Departments, department, group, price, quantity, amount);
 			return amount;
 		}
 
 		private string Sale()
 		{
 			Receipt open = FiscalReceipt();
-			Sell(Text(0), Integer(1) - 1, Number(2), Number(3, 1), 4);
+			Sell(Text(0), Integer(1) - 1, Number(2), Number(3, 1), 4, Integer(6, 0));
 			return Fields(open.Document.Number);
 		}
 
@@ -438,6 +508,7 @@ namespace FiscalDevice
 				if (open.Payments[mode] != 0) day.PaymentCounts[mode]++;
 			}
 			Count(counters => { counters.Receipts++; counters.Total += open.Total; });
+			open.Closed();
 			End("TOTAL " + Money(open.Total));
 			lastFiscalReceipt = open.Document;
 			lastFiscalRecord = Now;
