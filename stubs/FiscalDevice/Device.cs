@@ -34,6 +34,7 @@ namespace FiscalDevice
 			NoCash = -114,
 			NoChangesLeft = -115,
 			FiscalMemoryFull = -116,
+			NoItem = -117,
 		}
 
 		private static readonly Dictionary<Error, string> Messages = new Dictionary<Error, string>
@@ -54,6 +55,7 @@ namespace FiscalDevice
 			{ Error.NoCash, "Not enough cash in the drawer" },
 			{ Error.NoChangesLeft, "No changes left" },
 			{ Error.FiscalMemoryFull, "The fiscal memory is full" },
+			{ Error.NoItem, "No such item" },
 		};
 
 		/// <summary>
@@ -264,6 +266,12 @@ namespace FiscalDevice
 				case 110: return DailyInformation();
 				case 112: return OperatorInformation(operators.GetValueOrDefault(Integer(0)) ?? throw new Failure(Error.OutOfRange));
 				case 116: return ReadFiscalMemory();
+				case 58: return ItemSale();
+				case 107: return ItemCommand();
+				case 109: return Reprint(lastFiscalReceipt, "DUPLICATE");
+				case 111: return PluReport();
+				case 124: return SearchJournal();
+				case 125: return JournalCommand();
 				default: throw new Failure(Error.UnknownCommand, 0x22);
 			}
 		}
