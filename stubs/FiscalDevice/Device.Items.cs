@@ -50,8 +50,14 @@ namespace FiscalDevice
 				case "A": ItemAt(Plu(1)).Stock += Number(2); return "";
 				case "D": return DeleteItems();
 				case "R": return ItemRecord(ItemAt(Plu(1)));
-				case "F": case "f": return ItemRecord(walk.FirstOrDefault(item => item.Plu >= Plu(1)));
-				case "L": case "l": return ItemRecord(walk.LastOrDefault(item => item.Plu <= Plu(1)));
+				case "F":
+				case "f":
+					int from = Plu(1);
+					return ItemRecord(walk.FirstOrDefault(item => item.Plu >= from));
+				case "L":
+				case "l":
+					int upTo = Plu(1);
+					return ItemRecord(walk.LastOrDefault(item => item.Plu <= upTo));
 				case "N": case "n": return ItemRecord(walk.FirstOrDefault(item => item.Plu > lastItem));
 				case "X": return FreePlu(Enumerable.Range(Plu(1), ItemCapacity));
 				case "x": return FreePlu(Enumerable.Range(1, Plu(1)).Reverse());

@@ -200,12 +200,13 @@ namespace FiscalDevice
 		}
 
 		/// <summary>
-		/// Prints the records that match, each with its totals per group when type is 1.
+		/// Prints the records whose date or number is from first to last, each with its totals per
+		/// group when type is 1.
 		/// </summary>
-		private string FiscalMemoryReport(Func<Record, bool> inRange)
+		private string FiscalMemoryReport(Func<Record, long> key, long first, long last)
 		{
 			bool detailed = Integer(0) == 1;
-			List<Record> records = fiscalMemory.Where(inRange).ToList();
+			List<Record> records = fiscalMemory.Where(record => key(record) >= first && key(record) <= last).ToList();
 			if (records.Count == 0) throw new Failure(Error.NoRecord);
 			Begin(DocumentReport, "FISCAL MEMORY REPORT");
 			foreach (Record record in records)
