@@ -373,16 +373,20 @@ namespace FiscalDevice
 		private string OpenReceipt(bool fiscal)
 		{
 			Receipt opened = new Receipt { Fiscal = fiscal };
+			bool invoice = fiscal && Text(3) == "I";
 			if (fiscal)
 			{
 				opened.Operator = Integer(0);
 				Integer(2);
 				if (!passwords.TryGetValue(opened.Operator, out string password) || password != Text(1)) throw new Failure(Error.WrongPassword);
-				if (Text(3) == "I" && invoiceNext > invoiceEnd) throw new Failure(Error.InvoiceRangeUsedUp);
-				if (Text(3) == "I") opened.Invoice = invoiceNext++;
+				if (invoice && invoiceNext > invoiceEnd) throw new Failure(Error.InvoiceRangeUsedUp);
 			}
 			opened.Document = Begin(fiscal ? DocumentFiscal : DocumentNonFiscal, fiscal ? "FISCAL RECEIPT" : "NON-FISCAL RECEIPT");
-			if (opened.Invoice > 0) Print("INVOICE No " + opened.Invoice);
+			if (invoice)
+			{
+				opened.Invoice = invoiceNext++;
+				Print("INVOICE No " + opened.Invoice);
+			}
 			receipt = opened;
 			return Fields(opened.Document.Number);
 		}
@@ -426,7 +430,7 @@ namespace FiscalDevice
 
 		/// <summary>
 		/// The surcharge (+) or discount (-) that discountType and discountValue, in the fields at
-		/// index and index + 1, make on an amount; it is printed and counted.
+		/// index and index + 1, make on an amount.
 		/// </summary>
 		private decimal Adjustment(decimal amount, int index)
 		{
@@ -435,11 +439,14 @@ namespace FiscalDevice
 			if (type == 0) return 0;
 			if (type > 4 || type < 0 || amount == 0) throw new Failure(Error.OutOfRange);
 			decimal change = type <= 2 ? Math.Round(amount * value / 100, 2) : value;
-			if (type % 2 == 0) change = -change;
-			Print((change < 0 ? "DISCOUNT " : "SURCHARGE ") + Money(change));
+			return type % 2 == 0 ? -change : change;
+		}
+
+		private void PrintAdjustment(decimal change)
+		{
 			if (change < 0) Count(counters => { counters.NDiscount++; counters.Discount -= change; });
-			else Count(counters => { counters.NSurcharge++; counters.Surcharge += change; });
-			return change;
+			if (change > 0) Count(counters => { counters.NSurcharge++; counters.Surcharge += change; });
+			if (change != 0) Print((change < 0 ? "DISCOUNT " : "SURCHARGE ") + Money(change));
 		}
 
 		/// <summary>
@@ -450,9 +457,10 @@ namespace FiscalDevice
 		{
 			Receipt open = FiscalReceipt();
 			if (group < 0 || group > 7) throw new Failure(Error.OutOfRange);
-			decimal amount = Math.Round(price * quantity, 2);
+			decimal amount = Math.Round(price * quantity, 2), change = Adjustment(amount, discountIndex);
 			Print(name + "  " + Quantity(quantity) + " x " + Money(price) + " = " + Money(amount) + " " + Letter(group));
-			amount += Adjustment(amount, discountIndex);
+			PrintAdjustment(change);
+			amount += change;
 			if (amount < 0) Count(counters => { counters.NVoid++; counters.Void -= amount; });
 			open.Groups[group] += amount;
 			open.Items++;
@@ -474,8 +482,9 @@ namespace FiscalDevice
 		private string Subtotal()
 		{
 			Receipt open = FiscalReceipt();
-			if (Integer(0, 0) == 1) Print("SUBTOTAL " + Money(open.Total));
 			decimal total = open.Total, change = Adjustment(total, 1), left = change;
+			if (Integer(0, 0) == 1) Print("SUBTOTAL " + Money(total));
+			PrintAdjustment(change);
 			int last = Array.FindLastIndex(open.Groups, sum => sum != 0);
 			for (int group = 0; group <= last; group++)
 			{
