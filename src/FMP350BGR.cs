@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Text;
 using System;
+using System.Globalization;
 
 namespace FiscalPrinterSDK
 {
@@ -73,10 +74,10 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				// The first token must be a plain integer. int.Parse uses the current culture and
-				// throws on whitespace-padded or non-numeric text. Any nonzero value, including a
-				// negative one, is raised as a FiscalException carrying that same number.
-				int errorCode = int.Parse(tokens[0]);
+				// The first token must be a plain integer. int.Parse reads it in the invariant
+				// culture, as the device sends it, and throws on non-numeric text. Any nonzero value,
+				// including a negative one, is raised as a FiscalException carrying that same number.
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -106,7 +107,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -135,7 +136,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -165,7 +166,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -189,7 +190,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -223,7 +224,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -264,7 +265,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -291,7 +292,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -333,7 +334,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -371,7 +372,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -405,7 +406,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -433,7 +434,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -454,7 +455,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -496,7 +497,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -531,7 +532,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -556,7 +557,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -583,7 +584,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -607,7 +608,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -634,7 +635,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -670,7 +671,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -707,7 +708,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -739,7 +740,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -763,7 +764,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -790,7 +791,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -828,7 +829,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -854,7 +855,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -882,7 +883,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -903,7 +904,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -931,7 +932,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -964,7 +965,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1007,7 +1008,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1038,7 +1039,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1062,7 +1063,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1086,7 +1087,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1114,7 +1115,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1144,7 +1145,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1171,7 +1172,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1208,7 +1209,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1245,7 +1246,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1269,7 +1270,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1299,7 +1300,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1329,7 +1330,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1352,7 +1353,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1373,7 +1374,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1401,7 +1402,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1434,7 +1435,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1455,7 +1456,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1497,7 +1498,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1526,7 +1527,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1582,7 +1583,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1612,7 +1613,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1642,7 +1643,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1674,7 +1675,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1704,7 +1705,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1743,7 +1744,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1782,7 +1783,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1823,7 +1824,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1862,7 +1863,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1901,7 +1902,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1941,7 +1942,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -1980,7 +1981,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -2019,7 +2020,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -2057,7 +2058,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -2085,7 +2086,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -2116,7 +2117,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -2146,7 +2147,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -2172,7 +2173,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -2201,7 +2202,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -2229,7 +2230,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -2269,7 +2270,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -2296,7 +2297,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -2335,7 +2336,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -2367,7 +2368,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -2402,7 +2403,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -2437,7 +2438,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -2468,7 +2469,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);
@@ -2499,7 +2500,7 @@ namespace FiscalPrinterSDK
 			string[] tokens = res.Split(new[] { '\t' });
 			if (tokens.Length >= 1)
 			{
-				int errorCode = int.Parse(tokens[0]);
+				int errorCode = int.Parse(tokens[0], CultureInfo.InvariantCulture);
 				if (errorCode != 0)
 				{
 					throw new FiscalException(errorCode, "Operation failed with error code: " + tokens[0]);

@@ -199,7 +199,7 @@ namespace FiscalDevice
 			catch (Failure failure)
 			{
 				statusBits = failure.Bits;
-				return (int)failure.Code + "\t";
+				return Fields((int)failure.Code);
 			}
 		}
 

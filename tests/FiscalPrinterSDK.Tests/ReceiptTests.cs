@@ -96,6 +96,8 @@ namespace FiscalPrinterSDK.Tests
 			Assert.Equal(-106, Code(() => printer.command56Variant0Version0()));
 			printer.CustomCommand(200, "");
 			Assert.Equal(0xA2, printer.StatusBytes[0]);
+			CultureInfo.CurrentCulture = new CultureInfo("he-IL");
+			Assert.Equal(-103, Code(() => Connect().command56Variant0Version0()));
 		}
 	}
 }
