@@ -488,7 +488,7 @@ namespace FiscalDevice
 			int last = Array.FindLastIndex(open.Groups, sum => sum != 0);
 			for (int group = 0; group <= last; group++)
 			{
-				decimal share = group == last ? left : Math.Round(change * open.Groups[group] / total, 2);
+				decimal share = group == last || change == 0 ? left : Math.Round(change * open.Groups[group] / total, 2);
 				open.Groups[group] += share;
 				left -= share;
 			}

@@ -94,6 +94,8 @@ namespace FiscalPrinterSDK.Tests
 			Assert.Contains("syntax error", syntax.Message);
 			printer.command49Variant0Version0("Bread", "2", "1.50", "", "", "", "0");
 			Assert.Equal(-106, Code(() => printer.command56Variant0Version0()));
+			printer.command49Variant0Version0("Deposit", "1", "1.50", "-1", "", "", "0");
+			Assert.Equal("0.00", printer.command51Variant0Version0("0", "", "")["subtotal"]);
 			printer.CustomCommand(200, "");
 			Assert.Equal(0xA2, printer.StatusBytes[0]);
 			CultureInfo.CurrentCulture = new CultureInfo("he-IL");
