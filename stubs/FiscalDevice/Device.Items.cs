@@ -70,15 +70,15 @@ namespace FiscalDevice
 		/// </summary>
 		private string ProgramItem()
 		{
-			int plu = Plu(1), group = Integer(2) - 1;
+			int plu = Plu(1), group = Integer(2) - 1, department = Integer(3), stockGroup = Integer(4), priceType = Integer(5);
 			if (group < 0 || group > 7) throw new Failure(Error.OutOfRange);
 			Item item = items.GetValueOrDefault(plu) ?? new Item { Plu = plu };
-			decimal stock = (Text(7) == "A" ? item.Stock : 0) + Number(8, 0);
+			decimal price = Number(6), stock = (Text(7) == "A" ? item.Stock : 0) + Number(8, 0);
 			item.Group = group;
-			item.Department = Integer(3);
-			item.StockGroup = Integer(4);
-			item.PriceType = Integer(5);
-			item.Price = Number(6);
+			item.Department = department;
+			item.StockGroup = stockGroup;
+			item.PriceType = priceType;
+			item.Price = price;
 			item.Stock = stock;
 			item.Barcodes = new[] { Text(9), Text(10), Text(11), Text(12) };
 			item.Name = Text(13);

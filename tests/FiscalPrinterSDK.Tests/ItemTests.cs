@@ -19,6 +19,7 @@ namespace FiscalPrinterSDK.Tests
 			Program("9", "Кафе");
 			var count = printer.command107Variant0Version0("I");
 			Assert.Equal(("3000", "2"), (count["total"], count["prog"]));
+			Assert.Equal(-23, Code(() => printer.command107Variant1Version0("P", "9", "1", "x", "4", "0", "2.50", "", "10", "", "", "", "", "Tea")));
 			var read = printer.command107Variant4Version0("R", "9");
 			Assert.Equal(("Кафе", "2", "2.50", "10", "123"), (read["itemName"], read["taxGr"], read["price"], read["stockQty"], read["bar1"]));
 			Assert.Equal("5", printer.command107Variant5Version0("F", "1")["PLU"]);
